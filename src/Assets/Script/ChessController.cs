@@ -680,9 +680,9 @@ public class ChessController : MonoBehaviour
         {
             for (int abs_dy = 0; abs_dy <= attackRange - abs_dx; abs_dy++)
             {
-                for (int dirX = -1; dirX <= 1; dirX += 2)
+                for (int dirX = abs_dx == 0 ? 1 : -1; dirX <= 1; dirX += 2)
                 {
-                    for (int dirY = -1; dirY <= 1; dirY += 2)
+                    for (int dirY = abs_dy == 0 ? 1 : -1; dirY <= 1; dirY += 2)
                     {
                         if (posX + abs_dx * dirX >= 0 && posX + abs_dx * dirX < MapController.instance.col &&
                             posY + abs_dy * dirY >= 0 && posY + abs_dy * dirY < MapController.instance.row)
