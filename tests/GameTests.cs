@@ -2,8 +2,8 @@ using System;
 using System.IO;
 using System.Linq;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using Xunit;
+using static Program;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
@@ -18,17 +18,8 @@ public class GameTests
         {
             Input.SetAxis(axis, 0);
         }
-        SceneManager.AddScene("Main", MainScene.Build);
-        SceneManager.LoadScene(0);
-        Wait(0.1f);
-    }
-
-    static void Wait(float seconds)
-    {
-        for (int frame = 0; frame < Math.Round(seconds / 0.02f); frame++)
-        {
-            Engine.Frame(0.02f);
-        }
+        Start();
+        Wait(0.08f);
     }
 
     static void Press(string button)
