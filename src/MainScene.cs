@@ -110,7 +110,7 @@ public static class MainScene
     {
         GameObject block = Make("block", piece.transform);
         block.AddComponent<MeshRenderer>();
-        block.AddComponent<Assain_block_sorting>();
+        block.AddComponent<Assasin_block_sorting>();
         return block;
     }
 

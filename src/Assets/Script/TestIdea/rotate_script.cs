@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class rotate_scripte : MonoBehaviour
+public class rotate_script : MonoBehaviour
 {
     // Start is called before the first frame update
     void Start()

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class Assain_block_sorting : MonoBehaviour
+public class Assasin_block_sorting : MonoBehaviour
 {
     // Start is called before the first frame update
     void Start()
