@@ -190,7 +190,7 @@ public class ChessController : MonoBehaviour
 
         int[,] map = MapController.instance.VerboseMap();
         GameObject[,] objMap = MapController.instance.ObjectMap();
-        int[,] terrianMap = MapController.instance.TerrianMap();
+        int[,] terrainMap = MapController.instance.TerrainMap();
 
         if (target == null)
         { //move to row
@@ -200,7 +200,7 @@ public class ChessController : MonoBehaviour
                 moved = true;
                 StartCoroutine(MoveToward(new Vector2(1, 0)));
 
-                map[posX, posY] = terrianMap[posX, posY];
+                map[posX, posY] = terrainMap[posX, posY];
                 map[posX + 1, posY] = chessCode;
 
                 objMap[posX, posY] = null;
@@ -212,7 +212,7 @@ public class ChessController : MonoBehaviour
                 moved = true;
                 StartCoroutine(MoveToward(new Vector2(-1, 0)));
 
-                map[posX, posY] = terrianMap[posX, posY];
+                map[posX, posY] = terrainMap[posX, posY];
                 map[posX - 1, posY] = chessCode;
 
                 objMap[posX, posY] = null;
@@ -241,7 +241,7 @@ public class ChessController : MonoBehaviour
                 if (direction == 0)
                 {
                     StartCoroutine(MoveToward(new Vector2(0, -1)));
-                    map[posX, posY] = terrianMap[posX, posY];
+                    map[posX, posY] = terrainMap[posX, posY];
                     map[posX, posY - 1] = chessCode;
                     objMap[posX, posY] = null;
                     objMap[posX, posY - 1] = gameObject;
@@ -250,7 +250,7 @@ public class ChessController : MonoBehaviour
                 else if (direction == 1)
                 {
                     StartCoroutine(MoveToward(new Vector2(0, 1)));
-                    map[posX, posY] = terrianMap[posX, posY];
+                    map[posX, posY] = terrainMap[posX, posY];
                     map[posX, posY + 1] = chessCode;
                     objMap[posX, posY] = null;
                     objMap[posX, posY + 1] = gameObject;
@@ -345,7 +345,7 @@ public class ChessController : MonoBehaviour
             if (direction == 0)
             {
                 StartCoroutine(MoveToward(new Vector2((int)Mathf.Sign(dx), 0)));
-                map[posX, posY] = terrianMap[posX, posY];
+                map[posX, posY] = terrainMap[posX, posY];
                 map[posX + (int)Mathf.Sign(dx), posY] = chessCode;
 
                 objMap[posX, posY] = null;
@@ -355,7 +355,7 @@ public class ChessController : MonoBehaviour
             else if (direction == 1)
             {
                 StartCoroutine(MoveToward(new Vector2(0, (int)Mathf.Sign(dy))));
-                map[posX, posY] = terrianMap[posX, posY];
+                map[posX, posY] = terrainMap[posX, posY];
                 map[posX, posY + (int)Mathf.Sign(dy)] = chessCode;
 
                 objMap[posX, posY] = null;
@@ -458,7 +458,7 @@ public class ChessController : MonoBehaviour
     {
         SpawnController.instance.RemoveChess(isCold, gameObject);
         MapController.instance.ObjectMap()[posX, posY] = null;
-        MapController.instance.VerboseMap()[posX, posY] = MapController.instance.TerrianMap()[posX, posY];
+        MapController.instance.VerboseMap()[posX, posY] = MapController.instance.TerrainMap()[posX, posY];
         ResourceController.instance.KillForResource(!isCold,chessCode % 100);
     }
 
@@ -580,8 +580,8 @@ public class ChessController : MonoBehaviour
         rotating = true;
         while (!isTower && Mathf.Abs(Quaternion.Angle(rb.transform.rotation, aim)) > 1)
         {
-            float rotating = Time.deltaTime * angularSpeed;
-            rb.transform.rotation = Quaternion.RotateTowards(rb.transform.rotation, aim, rotating);
+            float step = Time.deltaTime * angularSpeed;
+            rb.transform.rotation = Quaternion.RotateTowards(rb.transform.rotation, aim, step);
             yield return 0;
         }
         rotating = false;
@@ -591,7 +591,7 @@ public class ChessController : MonoBehaviour
     {
         int[,] map = MapController.instance.VerboseMap();
         GameObject[,] objMap = MapController.instance.ObjectMap();
-        int[,] terrianMap = MapController.instance.TerrianMap();
+        int[,] terrainMap = MapController.instance.TerrainMap();
 
         bool[] canMove = new bool[4];
         bool hasChoice = false;
@@ -661,7 +661,7 @@ public class ChessController : MonoBehaviour
         }
 
         StartCoroutine(MoveToward(direction));
-        map[posX, posY] = terrianMap[posX, posY];
+        map[posX, posY] = terrainMap[posX, posY];
         map[posX + (int)direction.x, posY + (int)direction.y] = chessCode;
         objMap[posX, posY] = null;
         objMap[posX + (int)direction.x, posY + (int)direction.y] = gameObject;

@@ -16,7 +16,7 @@ public class MapController : MonoBehaviour
 
     private int[,] verboseMap = new int[16, 9]; // 0 for empty, If you add a chess onto it, refer to chess order number.
 
-    private int[,] terrianMap = new int[16, 9];
+    private int[,] terrainMap = new int[16, 9];
 
     // This is the map for each grid contain chess or not!
     private GameObject[,] objectMap = new GameObject [16, 9]; // initialized to null
@@ -106,19 +106,19 @@ public class MapController : MonoBehaviour
             mapHolder.Add(temp1);
         }
 
-        // copy the information of map to verboseMap, terrianMap and empty the objectMap
+        // copy the information of map to verboseMap, terrainMap and empty the objectMap
         for(int x = 0; x < col; x++) {
             for(int y = 0; y < row; y++){
-                terrianMap[x, y] = map[x, y];
+                terrainMap[x, y] = map[x, y];
                 verboseMap[x, y] = map[x, y];
                 objectMap[x, y] = null;
             }
         }
     }
 
-    public int[,] TerrianMap()
+    public int[,] TerrainMap()
     {
-        return terrianMap;
+        return terrainMap;
     }
 
     public int[,] VerboseMap()
