@@ -227,7 +227,7 @@ public class ChessController : MonoBehaviour
                 bool canMoveDown = (posY + 1 < MapController.instance.row && map[posX, posY + 1] == 0);
                 if (canMoveDown && canMoveUp)
                 {
-                    direction = Mathf.FloorToInt(Random.Range(0, 2));
+                    direction = Random.Range(0, 2);
                 }
                 else if (canMoveUp)
                 {
@@ -285,7 +285,7 @@ public class ChessController : MonoBehaviour
             bool deDirY = (dy != 0 && map[posX, posY + (int)Mathf.Sign(dy)] == 0);
             if (deDirX && deDirY)
             {
-                direction = Mathf.FloorToInt(Random.Range(0, 2));
+                direction = Random.Range(0, 2);
             }
             else if (deDirX)
             {
@@ -306,7 +306,7 @@ public class ChessController : MonoBehaviour
                     if (canMoveLeft && canMoveRight)
                     {
                         direction = 0;
-                        dx = Mathf.FloorToInt(Random.Range(0, 2)) * 2 - 1;
+                        dx = Random.Range(0, 2) * 2 - 1;
                     }
                     else if (canMoveLeft)
                     {
@@ -326,7 +326,7 @@ public class ChessController : MonoBehaviour
                     if (canMoveDown && canMoveUp)
                     {
                         direction = 1;
-                        dy = Mathf.FloorToInt(Random.Range(0, 2)) * 2 - 1;
+                        dy = Random.Range(0, 2) * 2 - 1;
                     }
                     else if (canMoveDown)
                     {
@@ -344,7 +344,7 @@ public class ChessController : MonoBehaviour
             //move
             if (direction == 0)
             {
-                StartCoroutine(MoveToward(new Vector2((int)Mathf.Sign(dx), 0)));
+                StartCoroutine(MoveToward(new Vector2(Mathf.Sign(dx), 0)));
                 map[posX, posY] = terrainMap[posX, posY];
                 map[posX + (int)Mathf.Sign(dx), posY] = chessCode;
 
@@ -354,7 +354,7 @@ public class ChessController : MonoBehaviour
             }
             else if (direction == 1)
             {
-                StartCoroutine(MoveToward(new Vector2(0, (int)Mathf.Sign(dy))));
+                StartCoroutine(MoveToward(new Vector2(0, Mathf.Sign(dy))));
                 map[posX, posY] = terrainMap[posX, posY];
                 map[posX, posY + (int)Mathf.Sign(dy)] = chessCode;
 

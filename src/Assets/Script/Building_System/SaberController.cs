@@ -30,11 +30,11 @@ public class SaberController : MonoBehaviour
         Rigidbody2D rb = GetComponent<Rigidbody2D>();
         Vector3 currentPos = transform.position;
 
-        rb.velocity = (Vector2)(dir * 5f);
+        rb.velocity = dir * 5f;
         yield return new WaitForSeconds(0.13f);
         rb.velocity = Vector3.zero;
         yield return new WaitForSeconds(0.04f);
-        rb.velocity = (Vector2)(dir * -5f);
+        rb.velocity = dir * -5f;
         yield return new WaitForSeconds(0.13f);
         rb.velocity = Vector3.zero;
 

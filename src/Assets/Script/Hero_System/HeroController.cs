@@ -48,8 +48,7 @@ public class HeroController : MonoBehaviour
     void Update()
     {
         // label
-        Vector2 temp = (Vector2)Camera.main.WorldToScreenPoint(transform.position);
-        textRectTransform.position = temp;
+        textRectTransform.position = (Vector2)Camera.main.WorldToScreenPoint(transform.position);
 
         string coldWarmY_key;
         if(isCold)
@@ -118,9 +117,9 @@ public class HeroController : MonoBehaviour
             }
             if(boardActive && boardCurrentTime < 0) 
             {
-                boardCurrentTime = UnityEngine.Time.time;
+                boardCurrentTime = Time.time;
                 // register the building board disappearing time
-            } else if(boardActive && UnityEngine.Time.time - boardCurrentTime > boardDisappearTime) 
+            } else if(boardActive && Time.time - boardCurrentTime > boardDisappearTime) 
             {
                 // when time's out
                 boardActive = false;
